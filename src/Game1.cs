@@ -195,6 +195,7 @@ namespace WindowsGame1
             if (state.IsKeyDown(Keys.Escape))
                 Exit();
 
+            audio.Update();
             base.Update(gameTime);
         }
 
@@ -499,11 +500,12 @@ namespace WindowsGame1
         }
         public void Update()
         {
-            // Restarts the music once the cue has stopped, so it loops.
+            // Restarts the music once the cue has stopped, so it loops. The engine's Update, run
+            // every frame, is what marks a cue stopped once its wave has played out.
+            ae.Update();
             if (bgm.IsStopped)
             {
                 PlayBgm();
-                ae.Update();
             }
         }
     }

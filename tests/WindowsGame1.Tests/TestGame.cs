@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -30,8 +31,16 @@ namespace WindowsGame1.Tests
 
         public void Frame()
         {
-            Update(new GameTime());
+            Step();
             Draw(new GameTime());
+        }
+
+        /// <summary>
+        /// A frame's Update alone, for cases that need no drawing.
+        /// </summary>
+        public void Step()
+        {
+            Update(new GameTime());
         }
 
         /// <summary>
@@ -43,6 +52,22 @@ namespace WindowsGame1.Tests
             for (int i = 0; i < frames; i++)
                 Frame();
             Keys.Clear();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            ResetSound();
+        }
+
+        /// <summary>
+        /// A disposed game closes OpenAL but MonoGame still counts its sound system as started;
+        /// marking it not started lets the next game in this process open OpenAL again.
+        /// </summary>
+        public static void ResetSound()
+        {
+            FieldInfo state = typeof(SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
+            state.SetValue(null, System.Enum.ToObject(state.FieldType, 0));
         }
 
         public static T Get<T>(object owner, string name)
