@@ -1,4 +1,4 @@
-using System.Diagnostics;
+using System.Threading;
 using Microsoft.Xna.Framework.Audio;
 using Xunit;
 
@@ -9,20 +9,17 @@ namespace WindowsGame1.Tests
         [Fact]
         public void MusicPlaysAgainAfterItHasPlayedOut()
         {
-            using (var game = new TestGame())
-            {
-                object audio = game.Get<object>("audio");
-                Cue first = TestGame.Get<Cue>(audio, "bgm");
-                Assert.True(first.IsPlaying);
-                // The silent placeholder music lasts 3 s: run frames' Update until a new cue
-                // has replaced the one that played out.
-                var clock = Stopwatch.StartNew();
-                while (TestGame.Get<Cue>(audio, "bgm") == first && clock.Elapsed.TotalSeconds < 8)
-                    game.Step();
-                Cue again = TestGame.Get<Cue>(audio, "bgm");
-                Assert.NotSame(first, again);
-                Assert.True(again.IsPlaying);
-            }
+            var game = new TestGame();
+            object audio = game.Get<object>("audio");
+            Cue first = TestGame.Get<Cue>(audio, "bgm");
+            Assert.True(first.IsPlaying);
+            // The silent placeholder music lasts 3 s: once it has played out, one frame
+            // starts it again.
+            Thread.Sleep(4000);
+            game.Frame();
+            Cue again = TestGame.Get<Cue>(audio, "bgm");
+            Assert.NotSame(first, again);
+            Assert.True(again.IsPlaying);
         }
     }
 }

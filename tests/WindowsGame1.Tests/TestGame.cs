@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -17,30 +16,38 @@ namespace WindowsGame1.Tests
     public class TestGame : Game1
     {
         /// <summary>
-        /// The keys that Keyboard.GetState() reads, handed to MonoGame as the SDL platform does.
+        /// Every game the tests make, kept until the process ends. MonoGame expects one game a
+        /// process: disposing (or collecting) one shuts SDL and OpenAL down under the others, and
+        /// a later game's Run() then crashes inside Mesa's GLX.
+        /// </summary>
+        public static readonly List<Game1> Alive = new List<Game1>();
+
+        /// <summary>
+        /// The keys that Keyboard.GetState() reads.
         /// </summary>
         public readonly List<Keys> Keys = new List<Keys>();
 
         public TestGame()
         {
+            Alive.Add(this);
             // The first frame makes the device and loads the content.
             RunOneFrame();
+            UseKeys(Keys);
+        }
+
+        /// <summary>
+        /// Hands MonoGame the list that Keyboard.GetState() reads, as the SDL platform does.
+        /// </summary>
+        public static void UseKeys(List<Keys> keys)
+        {
             typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { Keys });
+                .Invoke(null, new object[] { keys });
         }
 
         public void Frame()
         {
-            Step();
-            Draw(new GameTime());
-        }
-
-        /// <summary>
-        /// A frame's Update alone, for cases that need no drawing.
-        /// </summary>
-        public void Step()
-        {
             Update(new GameTime());
+            Draw(new GameTime());
         }
 
         /// <summary>
@@ -52,22 +59,6 @@ namespace WindowsGame1.Tests
             for (int i = 0; i < frames; i++)
                 Frame();
             Keys.Clear();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            base.Dispose(disposing);
-            ResetSound();
-        }
-
-        /// <summary>
-        /// A disposed game closes OpenAL but MonoGame still counts its sound system as started;
-        /// marking it not started lets the next game in this process open OpenAL again.
-        /// </summary>
-        public static void ResetSound()
-        {
-            FieldInfo state = typeof(SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
-            state.SetValue(null, System.Enum.ToObject(state.FieldType, 0));
         }
 
         public static T Get<T>(object owner, string name)

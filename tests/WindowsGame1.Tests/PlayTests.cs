@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using System.Threading;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace WindowsGame1.Tests
+{
+    public class PlayTests
+    {
+        [Fact]
+        public void EnterStepsThroughTheScreensOncePerPress()
+        {
+            var game = new TestGame();
+            game.Hold(3, Keys.Enter);
+            Assert.Equal(1, game.Get<int>("enter"));
+            game.Frame();
+            game.Hold(3, Keys.Enter);
+            Assert.Equal(2, game.Get<int>("enter"));
+        }
+
+        [Fact]
+        public void ArrowsMoveTheSheepWithinItsBounds()
+        {
+            var game = new TestGame();
+            game.Hold(1, Keys.Right);
+            Assert.Equal(482, game.Get<int>("X"));
+            game.Hold(200, Keys.Right);
+            Assert.Equal(852, game.Get<int>("X"));
+            game.Hold(1, Keys.Left);
+            Assert.Equal(849, game.Get<int>("X"));
+            game.Hold(300, Keys.Left);
+            Assert.Equal(-3, game.Get<int>("X"));
+
+            // Y starts at 300 and has climbed to 480 by now.
+            Assert.Equal(480, game.Get<int>("Y"));
+            game.Hold(1, Keys.Down);
+            Assert.Equal(475, game.Get<int>("Y"));
+            game.Hold(100, Keys.Down);
+            Assert.Equal(-5, game.Get<int>("Y"));
+            game.Hold(100);
+            Assert.Equal(480, game.Get<int>("Y"));
+        }
+
+        [Fact]
+        public void TouchedItemsHideAndCountOnce()
+        {
+            var game = Playing();
+            int[] shown = game.Get<int[]>("array2");
+            // Group 1's first item (slot 2) is a good one.
+            Bring(game, 1160);
+            Assert.Equal(1, shown[2]);
+            Assert.Equal(10, game.Get<int>("score"));
+            game.Frame();
+            Assert.Equal(10, game.Get<int>("score"));
+            Assert.Equal(3, game.Get<int>("life"));
+
+            // Group 6's first item (slot 34, frame 4) is a bad one.
+            Bring(game, 3720);
+            Assert.Equal(1, shown[34]);
+            Assert.Equal(2, game.Get<int>("life"));
+            game.Frame();
+            Assert.Equal(2, game.Get<int>("life"));
+            Assert.Equal(10, game.Get<int>("score"));
+        }
+
+        [Fact]
+        public void GameOverCollectsNothingUntilEnterResets()
+        {
+            var game = Playing();
+            int[] shown = game.Get<int[]>("array2");
+            Bring(game, 1160);
+            game.Set("life", 1);
+            // Group 16's first item (slot 104) is a bad one and takes the last life.
+            Bring(game, 9320);
+            Assert.Equal(0, game.Get<int>("life"));
+            // Group 2's first item (slot 8) would be a good one.
+            Bring(game, 1640);
+            Assert.Equal(0, shown[8]);
+            Assert.Equal(10, game.Get<int>("score"));
+
+            game.Hold(1, Keys.Enter);
+            Assert.Equal(0, game.Get<int>("enter"));
+            Assert.Equal(0, game.Get<int>("score"));
+            Assert.Equal(3, game.Get<int>("life"));
+            Assert.Equal(0, game.Get<int>("Offset_X"));
+            Assert.DoesNotContain(1, shown);
+        }
+
+        [Fact]
+        public void EscapeEndsTheGame()
+        {
+            bool exiting = false, timedOut = false;
+            Game1 game = new Game1();
+            TestGame.Alive.Add(game);
+            TestGame.UseKeys(new List<Keys> { Keys.Escape });
+            game.Exiting += (sender, args) => exiting = true;
+            // Ends a run that Escape did not end, so that the test fails instead of hanging.
+            using (new Timer(state => { timedOut = true; game.Exit(); }, null, 30000, Timeout.Infinite))
+            {
+                game.Run();
+            }
+            Assert.False(timedOut);
+            Assert.True(exiting);
+        }
+
+        /// <summary>
+        /// A game in play, its sheep at the right edge (X 852) and the top (Y 480), where it
+        /// touches only the first item of each group, at x 845; no item has reached it yet.
+        /// </summary>
+        static TestGame Playing()
+        {
+            var game = new TestGame();
+            game.Hold(1, Keys.Enter);
+            game.Frame();
+            game.Hold(1, Keys.Enter);
+            game.Hold(190, Keys.Right);
+            Assert.Equal(0, game.Get<int>("score"));
+            return game;
+        }
+
+        /// <summary>
+        /// Scrolls so that the next frame draws the items that start at y = top, where the first
+        /// of them meets the sheep, then runs that frame.
+        /// </summary>
+        static void Bring(TestGame game, int top)
+        {
+            game.Set("Offset_X", 116 - top);
+            game.Frame();
+        }
+    }
+}
