@@ -63,8 +63,7 @@ namespace WindowsGame1.Tests
 
         public static T Get<T>(object owner, string name)
         {
-            var type = owner is Game1 ? typeof(Game1) : owner.GetType();
-            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            return (T)Field(owner, name).GetValue(owner);
         }
 
         public T Get<T>(string name)
@@ -74,7 +73,16 @@ namespace WindowsGame1.Tests
 
         public void Set(string name, object value)
         {
-            typeof(Game1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(this, value);
+            Field(this, name).SetValue(this, value);
+        }
+
+        /// <summary>
+        /// A private field of Game1 (for a game) or of the owner's own type.
+        /// </summary>
+        static FieldInfo Field(object owner, string name)
+        {
+            var type = owner is Game1 ? typeof(Game1) : owner.GetType();
+            return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
         }
     }
 }
