@@ -50,17 +50,17 @@ namespace WindowsGame1
         /// from array1[i-1] * 2; for example, array1[0] = 1 gives 1160 and slot 2.
         /// </summary>
         int[] array1 = { 1, 4, 10, 14, 16, 17, 20, 25, 26, 30, 36, 41, 44, 50, 51, 52, 56, 58, 61,65
-        ,1, 4, 10, 14, 16, 17, 20, 25, 26, 30, 36, 41, 44, 50, 51, 52, 56, 58, 61,65                              };
+        ,66, 69, 75, 79, 81, 82, 85, 90, 91, 95, 101, 106, 109, 115, 116, 117, 121, 123, 126,130                              };
         /// <summary>
         /// Per-slot flag. 1 means the item was touched and is no longer drawn. The largest slot
-        /// reached is 65 * 2 + 6 = 136, which fits in 200.
+        /// reached is 126 * 2 + 4 * 2 - 1 = 259, which fits in 300.
         /// </summary>
-        int[] array2 = new int[200];
+        int[] array2 = new int[300];
         /// <summary>
         /// Per-slot flag that makes sure a touched item plays the sound and changes score or life
         /// only once, even though contact lasts several frames.
         /// </summary>
-        int[] soud = new int[200];
+        int[] soud = new int[300];
         int score=0;
         /// <summary>
         /// Screen state: 0 is the title, 1 is the instructions, 2 is play.
@@ -418,7 +418,7 @@ namespace WindowsGame1
                     score = 0;
                     life = 3;
                     Offset_X = 0;
-                    for (int i = 0; i < 200; i++)
+                    for (int i = 0; i < 300; i++)
                     {
                         array2[i] = 0;
                         soud[i] = 0;

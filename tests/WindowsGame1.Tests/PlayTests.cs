@@ -61,6 +61,11 @@ namespace WindowsGame1.Tests
             game.Frame();
             Assert.Equal(2, game.Get<int>("life"));
             Assert.Equal(10, game.Get<int>("score"));
+
+            // Group 21's first item (slot 132) lies past the first twenty groups.
+            Bring(game, 11560);
+            Assert.Equal(1, shown[132]);
+            Assert.Equal(20, game.Get<int>("score"));
         }
 
         [Fact]
