@@ -266,7 +266,11 @@ namespace WindowsGame1
                                 s = array1[i - 1] * 2;
                                 dx = 1000 + array1[i - 1] * 2 * 80;
                             }
-                            else dx = 1000;
+                            else
+                            {
+                                s = 0;
+                                dx = 1000;
+                            }
                             for (int j = 0; j < array[i]; j++)
                             {
                                 Rectangle rect = new Rectangle(graphics.PreferredBackBufferWidth - 85 - 70 - 85 * j, dx + 80 * j + Offset_X, 80, 85);

@@ -62,10 +62,13 @@ namespace WindowsGame1.Tests
             Assert.Equal(2, game.Get<int>("life"));
             Assert.Equal(10, game.Get<int>("score"));
 
+            // Group 0's item (slot 0) counts once too, in each of the background column passes.
+            Bring(game, 1000);
+            Assert.Equal(20, game.Get<int>("score"));
             // Group 21's first item (slot 132) lies past the first twenty groups.
             Bring(game, 11560);
             Assert.Equal(1, shown[132]);
-            Assert.Equal(20, game.Get<int>("score"));
+            Assert.Equal(30, game.Get<int>("score"));
         }
 
         [Fact]
