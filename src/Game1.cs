@@ -41,26 +41,27 @@ namespace WindowsGame1
         /// Item count for each group. Each group is drawn twice in Draw, as a diagonal from the top
         /// row and a mirrored diagonal, with this many items in each.
         /// </summary>
-        int[] array ={ 1, 3, 6, 4, 2, 1, 3, 5, 1, 4, 6, 5, 3, 6, 1, 1, 4, 2
+        int[] groupSizes ={ 1, 3, 6, 4, 2, 1, 3, 5, 1, 4, 6, 5, 3, 6, 1, 1, 4, 2
                                                                           , 3, 4
            ,
 1, 3, 6, 4, 2, 1, 3, 5, 1, 4, 6, 5, 3, 6, 1, 1, 4, 2,3, 4};
         /// <summary>
-        /// Spacing for each group. Group i starts at 1000 + array1[i-1] * 160 pixels and uses slots
-        /// from array1[i-1] * 2; for example, array1[0] = 1 gives 1160 and slot 2.
+        /// Spacing for each group. Group i starts at 1000 + runningTotals[i-1] * 160 pixels and
+        /// uses slots from runningTotals[i-1] * 2; for example, runningTotals[0] = 1 gives 1160
+        /// and slot 2.
         /// </summary>
-        int[] array1 = { 1, 4, 10, 14, 16, 17, 20, 25, 26, 30, 36, 41, 44, 50, 51, 52, 56, 58, 61,65
+        int[] runningTotals = { 1, 4, 10, 14, 16, 17, 20, 25, 26, 30, 36, 41, 44, 50, 51, 52, 56, 58, 61,65
         ,66, 69, 75, 79, 81, 82, 85, 90, 91, 95, 101, 106, 109, 115, 116, 117, 121, 123, 126,130                              };
         /// <summary>
         /// Per-slot flag. 1 means the item was touched and is no longer drawn. The largest slot
         /// reached is 126 * 2 + 4 * 2 - 1 = 259, which fits in 300.
         /// </summary>
-        int[] array2 = new int[300];
+        int[] eaten = new int[300];
         /// <summary>
         /// Per-slot flag that makes sure a touched item plays the sound and changes score or life
         /// only once, even though contact lasts several frames.
         /// </summary>
-        int[] soud = new int[300];
+        int[] counted = new int[300];
         int score=0;
         /// <summary>
         /// Screen state: 0 is the title, 1 is the instructions, 2 is play.
@@ -254,35 +255,35 @@ namespace WindowsGame1
                         spriteBatch.Draw(mySpriteTexture, position, Color.White);
                     }
                     // The item pass sits inside the column loop, so it runs once per background
-                    // column each frame. The soud flags keep scoring to once per item.
+                    // column each frame. The counted flags keep scoring to once per item.
                     if (life != 0)
                     {
-                        for (int i = 0; i < array.Length; i++)
+                        for (int i = 0; i < groupSizes.Length; i++)
                         {
                             if (i > 0)
                             {
                                 // First diagonal of group i. Items step 85 px left and 80 px down
                                 // from x = 845, starting at the group's offset dx.
-                                s = array1[i - 1] * 2;
-                                dx = 1000 + array1[i - 1] * 2 * 80;
+                                s = runningTotals[i - 1] * 2;
+                                dx = 1000 + runningTotals[i - 1] * 2 * 80;
                             }
                             else
                             {
                                 s = 0;
                                 dx = 1000;
                             }
-                            for (int j = 0; j < array[i]; j++)
+                            for (int j = 0; j < groupSizes[i]; j++)
                             {
                                 Rectangle rect = new Rectangle(graphics.PreferredBackBufferWidth - 85 - 70 - 85 * j, dx + 80 * j + Offset_X, 80, 85);
                                 if (pRect.Intersects(rect))
                                 {
                                     // Touching an item hides it. Since pRect comes from the
                                     // previous frame's sprite, collision lags one frame.
-                                    array2[j + s] = 1;
-                                    if (array2[j + s] == 1 && soud[j + s] == 0)
+                                    eaten[j + s] = 1;
+                                    if (eaten[j + s] == 1 && counted[j + s] == 0)
                                     {
                                         audio.PlaySound("chimes");
-                                        soud[j + s] = 1;
+                                        counted[j + s] = 1;
                                         // Every fifth slot, where (j + s) % 5 == 4, is a bad item
                                         // and costs a life. Every other item adds 10 points. This
                                         // uses the same index that picks frame 4 below.
@@ -292,7 +293,7 @@ namespace WindowsGame1
                                             score += 10;
                                     }
                                 }
-                                if (array2[j + s] == 0)
+                                if (eaten[j + s] == 0)
                                     spriteBatch.Draw(D, rect, dRect[(j + s) % 5], Color.White);
                             }
                             if (i > 0)
@@ -300,36 +301,36 @@ namespace WindowsGame1
                                 // The second diagonal takes the slots right after the first. For
                                 // example, group 1 has s = 2 + 3 = 5 and dx = 1000 + 160 + 240 =
                                 // 1400.
-                                s = array1[i - 1] * 2 + array[i];
-                                dx = 1000 + array1[i - 1] * 80 * 2 + array[i] * 80;
+                                s = runningTotals[i - 1] * 2 + groupSizes[i];
+                                dx = 1000 + runningTotals[i - 1] * 80 * 2 + groupSizes[i] * 80;
                             }
                             else
                             {
-                                s = array[i];
-                                dx = 1000 + (array[i]) * 80;
+                                s = groupSizes[i];
+                                dx = 1000 + (groupSizes[i]) * 80;
                             }
-                            for (int j = array[i] - 1; j >= 0; j--)
+                            for (int j = groupSizes[i] - 1; j >= 0; j--)
                             {
                                 // This diagonal starts at x = 700 - 70 - 85 * (count - j), so it
                                 // mirrors the first one. Here the bad-item test and the frame use
                                 // j + i, not j + s.
-                                Rectangle rect = new Rectangle(graphics.PreferredBackBufferHeight - 70 - 85 * (array[i] - j), dx + 80 * j + Offset_X, 80, 85);
+                                Rectangle rect = new Rectangle(graphics.PreferredBackBufferHeight - 70 - 85 * (groupSizes[i] - j), dx + 80 * j + Offset_X, 80, 85);
                                 if (pRect.Intersects(rect))
                                 {
-                                    array2[j + s] = 1;
-                                    if (array2[j + s] == 1 && soud[j + s] == 0)
+                                    eaten[j + s] = 1;
+                                    if (eaten[j + s] == 1 && counted[j + s] == 0)
                                     {
                                         audio.PlaySound("chimes");
-                                        soud[j + s] = 1;
+                                        counted[j + s] = 1;
                                         if ((j + i) % 5 == 4)
                                             life--;
                                         else score += 10;
                                     }
                                 }
-                                if (array2[j + s] == 0)
+                                if (eaten[j + s] == 0)
                                     spriteBatch.Draw(D, rect, dRect[(j + i) % 5], Color.White);
                             }
-                            if (i == array.Length)
+                            if (i == groupSizes.Length)
                             {
                                 life = 1;
                             }
@@ -424,8 +425,8 @@ namespace WindowsGame1
                     Offset_X = 0;
                     for (int i = 0; i < 300; i++)
                     {
-                        array2[i] = 0;
-                        soud[i] = 0;
+                        eaten[i] = 0;
+                        counted[i] = 0;
                     }
                 }
                 for (int i = 0; i < life; i++)

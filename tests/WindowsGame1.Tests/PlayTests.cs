@@ -45,10 +45,10 @@ namespace WindowsGame1.Tests
         public void TouchedItemsHideAndCountOnce()
         {
             var game = Playing();
-            int[] shown = game.Get<int[]>("array2");
+            int[] eaten = game.Get<int[]>("eaten");
             // Group 1's first item (slot 2) is a good one.
             Bring(game, 1160);
-            Assert.Equal(1, shown[2]);
+            Assert.Equal(1, eaten[2]);
             Assert.Equal(10, game.Get<int>("score"));
             game.Frame();
             Assert.Equal(10, game.Get<int>("score"));
@@ -56,7 +56,7 @@ namespace WindowsGame1.Tests
 
             // Group 6's first item (slot 34, frame 4) is a bad one.
             Bring(game, 3720);
-            Assert.Equal(1, shown[34]);
+            Assert.Equal(1, eaten[34]);
             Assert.Equal(2, game.Get<int>("life"));
             game.Frame();
             Assert.Equal(2, game.Get<int>("life"));
@@ -67,7 +67,7 @@ namespace WindowsGame1.Tests
             Assert.Equal(20, game.Get<int>("score"));
             // Group 21's first item (slot 132) lies past the first twenty groups.
             Bring(game, 11560);
-            Assert.Equal(1, shown[132]);
+            Assert.Equal(1, eaten[132]);
             Assert.Equal(30, game.Get<int>("score"));
         }
 
@@ -75,7 +75,7 @@ namespace WindowsGame1.Tests
         public void GameOverCollectsNothingUntilEnterResets()
         {
             var game = Playing();
-            int[] shown = game.Get<int[]>("array2");
+            int[] eaten = game.Get<int[]>("eaten");
             Bring(game, 1160);
             game.Set("life", 1);
             // Group 16's first item (slot 104) is a bad one and takes the last life.
@@ -83,7 +83,7 @@ namespace WindowsGame1.Tests
             Assert.Equal(0, game.Get<int>("life"));
             // Group 2's first item (slot 8) would be a good one.
             Bring(game, 1640);
-            Assert.Equal(0, shown[8]);
+            Assert.Equal(0, eaten[8]);
             Assert.Equal(10, game.Get<int>("score"));
 
             game.Hold(1, Keys.Enter);
@@ -91,7 +91,7 @@ namespace WindowsGame1.Tests
             Assert.Equal(0, game.Get<int>("score"));
             Assert.Equal(3, game.Get<int>("life"));
             Assert.Equal(0, game.Get<int>("Offset_X"));
-            Assert.DoesNotContain(1, shown);
+            Assert.DoesNotContain(1, eaten);
         }
 
         [Fact]
