@@ -13,11 +13,11 @@ namespace WindowsGame1
     {
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
-        Texture2D mySpriteTexture;
+        Texture2D background;
         Texture2D start;
-        Texture2D point;
-        Texture2D D;
-        Texture2D player1, player2, player3,player4;
+        Texture2D intro;
+        Texture2D itemSheet;
+        Texture2D player1, player2, player3,bigSheep;
         Texture2D heart;
         Texture2D over;
         Texture2D player21, player22, player23;
@@ -28,7 +28,7 @@ namespace WindowsGame1
         int Y = 300;
         bool right = false;
         int dx;
-        Rectangle[] dRect = new Rectangle[5];
+        Rectangle[] itemFrames = new Rectangle[5];
         private MyAudio audio;
         SpriteFont Font1;
         Vector2 textpos;
@@ -86,7 +86,7 @@ namespace WindowsGame1
             {
                 // Frame i of the item sheet starts at x = 85 * i and is 80x85. Frame 4 is the one
                 // drawn for items that cost a life.
-                dRect[i] = new Rectangle(i * 85, 0, 80, 85);
+                itemFrames[i] = new Rectangle(i * 85, 0, 80, 85);
             }
             audio = new MyAudio();
             // Background music starts here, before LoadContent, because MyAudio reads the XACT
@@ -114,16 +114,16 @@ namespace WindowsGame1
             // Create a new SpriteBatch, which can be used to draw textures.
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
-            mySpriteTexture = Content.Load<Texture2D>("background");
+            background = Content.Load<Texture2D>("background");
             start = Content.Load<Texture2D>("sheep_cover");
-            point = Content.Load<Texture2D>("intro0613");
+            intro = Content.Load<Texture2D>("intro0613");
             player1 = Content.Load<Texture2D>("sheep");
             player2 = Content.Load<Texture2D>("lsheep");
             player3 = Content.Load<Texture2D>("rsheep");
            
-            player4 = Content.Load<Texture2D>("sheepbig");
+            bigSheep = Content.Load<Texture2D>("sheepbig");
             over = Content.Load<Texture2D>("game over");
-            D = Content.Load<Texture2D>("www@");
+            itemSheet = Content.Load<Texture2D>("www@");
             Font1 = Content.Load<SpriteFont>("SpriteFont1");
             heart = Content.Load<Texture2D>("head");
             player21 = Content.Load<Texture2D>("sheep_3");//生命
@@ -231,7 +231,7 @@ namespace WindowsGame1
             }
             if (enter == 1)
             {
-                spriteBatch.Draw(point, position2, Color.White);
+                spriteBatch.Draw(intro, position2, Color.White);
                 if (state.IsKeyDown(Keys.Enter) && oldState.IsKeyUp(Keys.Enter))
                 {
                     enter = 2;
@@ -245,14 +245,14 @@ namespace WindowsGame1
                 Offset_X -= 4;
                 // Tiles from -1 to count+1 in both directions leave no gaps at the edges while the
                 // background shifts.
-                for (int x = -1; x <= viewportWidth / mySpriteTexture.Width + 1; x++)
+                for (int x = -1; x <= viewportWidth / background.Width + 1; x++)
                 {
-                    for (int y = -1; y <= viewportHeight / mySpriteTexture.Height + 1; y++)
+                    for (int y = -1; y <= viewportHeight / background.Height + 1; y++)
                     {
                         Vector2 position = new Vector2(
-                        x * mySpriteTexture.Width,
-                        y * mySpriteTexture.Height + Offset_X % mySpriteTexture.Height);
-                        spriteBatch.Draw(mySpriteTexture, position, Color.White);
+                        x * background.Width,
+                        y * background.Height + Offset_X % background.Height);
+                        spriteBatch.Draw(background, position, Color.White);
                     }
                     // The item pass sits inside the column loop, so it runs once per background
                     // column each frame. The counted flags keep scoring to once per item.
@@ -294,7 +294,7 @@ namespace WindowsGame1
                                     }
                                 }
                                 if (eaten[j + s] == 0)
-                                    spriteBatch.Draw(D, rect, dRect[(j + s) % 5], Color.White);
+                                    spriteBatch.Draw(itemSheet, rect, itemFrames[(j + s) % 5], Color.White);
                             }
                             if (i > 0)
                             {
@@ -328,7 +328,7 @@ namespace WindowsGame1
                                     }
                                 }
                                 if (eaten[j + s] == 0)
-                                    spriteBatch.Draw(D, rect, dRect[(j + i) % 5], Color.White);
+                                    spriteBatch.Draw(itemSheet, rect, itemFrames[(j + i) % 5], Color.White);
                             }
                             if (i == groupSizes.Length)
                             {
@@ -445,7 +445,7 @@ namespace WindowsGame1
             {
                 Vector2 position = new Vector2(270, 0);
                Vector2 position2a = new Vector2(180, 400);
-               spriteBatch.Draw(player4, position, Color.White);
+               spriteBatch.Draw(bigSheep, position, Color.White);
                spriteBatch.Draw(over, position2a, Color.White);
             }
 
