@@ -23,11 +23,11 @@ namespace WindowsGame1
         Texture2D player21, player22, player23;
         Texture2D player31, player32, player33;
         Rectangle pRect;
-        int Offset_X = 0;
+        int Offset_Y = 0;
         int X = 480;
         int Y = 300;
         bool right = false;
-        int dx;
+        int dy;
         Rectangle[] itemFrames = new Rectangle[5];
         private MyAudio audio;
         SpriteFont Font1;
@@ -66,7 +66,7 @@ namespace WindowsGame1
         /// <summary>
         /// Screen state: 0 is the title, 1 is the instructions, 2 is play.
         /// </summary>
-        int enter = 0;
+        int screen = 0;
         /// <summary>
         /// Three lives. Draw picks the sheep texture set from this value, and 0 shows the game-over
         /// overlay.
@@ -220,29 +220,29 @@ namespace WindowsGame1
             Vector2 position2 = new Vector2(0, 0);
             // Title and instruction screens. Input for them is read here in Draw rather than in
             // Update, so every state change happens in Draw.
-            if (enter == 0)
+            if (screen == 0)
                 spriteBatch.Draw(start, position2, Color.White);
-            if (state.IsKeyDown(Keys.Enter) && oldState.IsKeyUp(Keys.Enter) && enter == 0)
+            if (state.IsKeyDown(Keys.Enter) && oldState.IsKeyUp(Keys.Enter) && screen == 0)
             {
-                enter = 1;
+                screen = 1;
                 // oldState is stored right away, so the same Enter press cannot also advance the
                 // instruction screen in this frame.
                 oldState = state;
             }
-            if (enter == 1)
+            if (screen == 1)
             {
                 spriteBatch.Draw(intro, position2, Color.White);
                 if (state.IsKeyDown(Keys.Enter) && oldState.IsKeyUp(Keys.Enter))
                 {
-                    enter = 2;
+                    screen = 2;
                     oldState = state;
                 }
             }
-            if (enter == 2)
+            if (screen == 2)
             {
                 // Scroll by 4 pixels per frame. Items and the background both use this offset, so
                 // they move together.
-                Offset_X -= 4;
+                Offset_Y -= 4;
                 // Tiles from -1 to count+1 in both directions leave no gaps at the edges while the
                 // background shifts.
                 for (int x = -1; x <= viewportWidth / background.Width + 1; x++)
@@ -251,7 +251,7 @@ namespace WindowsGame1
                     {
                         Vector2 position = new Vector2(
                         x * background.Width,
-                        y * background.Height + Offset_X % background.Height);
+                        y * background.Height + Offset_Y % background.Height);
                         spriteBatch.Draw(background, position, Color.White);
                     }
                     // The item pass sits inside the column loop, so it runs once per background
@@ -263,18 +263,18 @@ namespace WindowsGame1
                             if (i > 0)
                             {
                                 // First diagonal of group i. Items step 85 px left and 80 px down
-                                // from x = 845, starting at the group's offset dx.
+                                // from x = 845, starting at the group's offset dy.
                                 s = runningTotals[i - 1] * 2;
-                                dx = 1000 + runningTotals[i - 1] * 2 * 80;
+                                dy = 1000 + runningTotals[i - 1] * 2 * 80;
                             }
                             else
                             {
                                 s = 0;
-                                dx = 1000;
+                                dy = 1000;
                             }
                             for (int j = 0; j < groupSizes[i]; j++)
                             {
-                                Rectangle rect = new Rectangle(graphics.PreferredBackBufferWidth - 85 - 70 - 85 * j, dx + 80 * j + Offset_X, 80, 85);
+                                Rectangle rect = new Rectangle(graphics.PreferredBackBufferWidth - 85 - 70 - 85 * j, dy + 80 * j + Offset_Y, 80, 85);
                                 if (pRect.Intersects(rect))
                                 {
                                     // Touching an item hides it. Since pRect comes from the
@@ -299,22 +299,22 @@ namespace WindowsGame1
                             if (i > 0)
                             {
                                 // The second diagonal takes the slots right after the first. For
-                                // example, group 1 has s = 2 + 3 = 5 and dx = 1000 + 160 + 240 =
+                                // example, group 1 has s = 2 + 3 = 5 and dy = 1000 + 160 + 240 =
                                 // 1400.
                                 s = runningTotals[i - 1] * 2 + groupSizes[i];
-                                dx = 1000 + runningTotals[i - 1] * 80 * 2 + groupSizes[i] * 80;
+                                dy = 1000 + runningTotals[i - 1] * 80 * 2 + groupSizes[i] * 80;
                             }
                             else
                             {
                                 s = groupSizes[i];
-                                dx = 1000 + (groupSizes[i]) * 80;
+                                dy = 1000 + (groupSizes[i]) * 80;
                             }
                             for (int j = groupSizes[i] - 1; j >= 0; j--)
                             {
                                 // This diagonal starts at x = 700 - 70 - 85 * (count - j), so it
                                 // mirrors the first one. Here the bad-item test and the frame use
                                 // j + i, not j + s.
-                                Rectangle rect = new Rectangle(graphics.PreferredBackBufferHeight - 70 - 85 * (groupSizes[i] - j), dx + 80 * j + Offset_X, 80, 85);
+                                Rectangle rect = new Rectangle(graphics.PreferredBackBufferHeight - 70 - 85 * (groupSizes[i] - j), dy + 80 * j + Offset_Y, 80, 85);
                                 if (pRect.Intersects(rect))
                                 {
                                     eaten[j + s] = 1;
@@ -416,13 +416,13 @@ namespace WindowsGame1
                 // item flag, so the next round starts fresh.
                 if (state.IsKeyDown(Keys.Enter) && oldState.IsKeyUp(Keys.Enter))
                 {
-                    enter = 0;
+                    screen = 0;
                     oldState = state;
                     
                     s = 0;
                     score = 0;
                     life = 3;
-                    Offset_X = 0;
+                    Offset_Y = 0;
                     for (int i = 0; i < 300; i++)
                     {
                         eaten[i] = 0;

@@ -12,10 +12,10 @@ namespace WindowsGame1.Tests
         {
             var game = new TestGame();
             game.Hold(3, Keys.Enter);
-            Assert.Equal(1, game.Get<int>("enter"));
+            Assert.Equal(1, game.Get<int>("screen"));
             game.Frame();
             game.Hold(3, Keys.Enter);
-            Assert.Equal(2, game.Get<int>("enter"));
+            Assert.Equal(2, game.Get<int>("screen"));
         }
 
         [Fact]
@@ -87,10 +87,10 @@ namespace WindowsGame1.Tests
             Assert.Equal(10, game.Get<int>("score"));
 
             game.Hold(1, Keys.Enter);
-            Assert.Equal(0, game.Get<int>("enter"));
+            Assert.Equal(0, game.Get<int>("screen"));
             Assert.Equal(0, game.Get<int>("score"));
             Assert.Equal(3, game.Get<int>("life"));
-            Assert.Equal(0, game.Get<int>("Offset_X"));
+            Assert.Equal(0, game.Get<int>("Offset_Y"));
             Assert.DoesNotContain(1, eaten);
         }
 
@@ -132,7 +132,7 @@ namespace WindowsGame1.Tests
         /// </summary>
         static void Bring(TestGame game, int top)
         {
-            game.Set("Offset_X", 116 - top);
+            game.Set("Offset_Y", 116 - top);
             game.Frame();
         }
     }
