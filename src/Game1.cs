@@ -82,7 +82,7 @@ namespace WindowsGame1
             this.Window.AllowUserResizing = false;//不能改變視窗大小
             graphics.PreferredBackBufferWidth = 1000;
             graphics.PreferredBackBufferHeight = 700;
-            for (int i = 0; i < 5; i++ )
+            for (int i = 0; i < itemFrames.Length; i++ )
             {
                 // Frame i of the item sheet starts at x = 85 * i and is 80x85. Frame 4 is the one
                 // drawn for items that cost a life.
@@ -423,7 +423,7 @@ namespace WindowsGame1
                     score = 0;
                     life = 3;
                     Offset_Y = 0;
-                    for (int i = 0; i < 300; i++)
+                    for (int i = 0; i < eaten.Length; i++)
                     {
                         eaten[i] = 0;
                         counted[i] = 0;
